@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -31,5 +32,70 @@ public class JobTests
 	{
 		Assert.Same(AdVedioCallBack.Instance.gameObject, GameObject.Find("AdVedioCallBack"));
 		Assert.Same(AdPayCallback.Instance.gameObject, GameObject.Find("PayCallback"));
+	}
+
+	[Fact]
+	public void BannerShowsAndClosesButNotWithNoAds()
+	{
+		Assert.Contains("OffSdk banner top", Out(() => api.ShowBanner("top")));
+		Assert.Contains("OffSdk banner closed", Out(api.CloseBanner));
+		PlayerPrefs.SetInt("NoAds", 1);
+		Assert.DoesNotContain("OffSdk banner", Out(() => api.ShowBanner("top")));
+	}
+
+	[Fact]
+	public void FullScreenAdShowsButNotWhileMenuSaysYes()
+	{
+		Assert.Contains("OffSdk full-screen ad 10", Out(() => api.ShowFullScreenAd("10")));
+		menu.yes = true;
+		Assert.DoesNotContain("OffSdk full-screen", Out(() => api.ShowFullScreenAd("10")));
+	}
+
+	[Fact]
+	public void DelayedFullScreenAdWaitsItsTimeAndCancels()
+	{
+		Assert.DoesNotContain("OffSdk full-screen", Out(() => { api.ShowDelayFullScreen("11"); Engine.Run(4.9f); }));
+		Assert.Contains("OffSdk full-screen ad 11", Out(() => Engine.Run(0.2f)));
+		Assert.DoesNotContain("OffSdk full-screen", Out(() => { api.ShowDelayFullScreen("10"); Engine.Run(0.1f); }));
+		Assert.Contains("OffSdk full-screen ad 10", Out(() => Engine.Run(0.2f)));
+		Assert.DoesNotContain("OffSdk full-screen", Out(() => { api.ShowDelayFullScreen("10"); api.CancelPauseAd(); Engine.Run(1); }));
+	}
+
+	[Fact]
+	public void RewardedVideoReachesTheHandler()
+	{
+		int got = 0;
+		AdVedioCallBack.Instance.SetCallback(r => got = r);
+		Assert.Contains("OffSdk video 5", Out(() => api.ShowVideoAd("5")));
+		Assert.Equal(1, got);
+	}
+
+	[Fact]
+	public void TouchOnVideoIconPlaysVideoAndDoublesReward()
+	{
+		coins.gold = 10;
+		coins.coin = 3;
+		Assert.DoesNotContain("video icon", Out(() => { api.ShowVideoIcon2(); Engine.Run(0.5f); }));
+		Assert.Contains("OffSdk video icon doublereward_icon at 100,90", Out(() => Engine.Run(0.2f)));
+		Assert.DoesNotContain("OffSdk video", Out(() => { Engine.BeginTouch(50, 50); Engine.Frame(); }));
+		Assert.Contains("OffSdk video 14", Out(() => { Engine.BeginTouch(150, 150); Engine.Frame(); }));
+		Assert.Equal((20, 6), (coins.gold, coins.coin));
+		api.HiddenVideoIcon();
+		Assert.DoesNotContain("OffSdk video", Out(() => { Engine.BeginTouch(150, 150); Engine.Frame(); }));
+	}
+
+	[Fact]
+	public void MoreGamesAndExit()
+	{
+		Assert.Contains("OffSdk more games", Out(api.MoreGame));
+		Assert.Matches("(?s)full-screen ad 13.*exit dialog: Are you sure exit game", Out(api.ExitGame));
+	}
+
+	[Fact]
+	public void MaskShowsOnceAndHides()
+	{
+		Assert.Single(Regex.Matches(Out(() => { api.ShowMaskLogo(); api.ShowMaskLogo(); }), "mask shown"));
+		Assert.Contains("SimpleView mask hidden", Out(api.CloseMaskLogo));
+		Assert.Empty(Out(api.CloseMaskLogo));
 	}
 }
