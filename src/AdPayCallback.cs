@@ -31,7 +31,11 @@ public class AdPayCallback : MonoBehaviour {
 			if(s.Length >= 3 && s[0].Equals("1")){
 				Debug.Log("+++AdPayCallback payid : "+s[1]);
 				Debug.Log("+++AdPayCallback payStr : "+s[2]);
+				int payid = int.Parse(s[1]);
+				CheckADFree(payid);
 				if (callback_Int != null || callback_Str != null) {
+					if (callback_Int != null)
+						callback_Int(payid);
 					if (callback_Str != null)
 						callback_Str(s[2]);
 					callback_Int = null;

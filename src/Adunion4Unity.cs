@@ -198,15 +198,15 @@ public class Adunion4Unity
 	
 	public void ShowVideoRewardDlg (int gold, int coin)
 	{
-		string.Format ("Congratulations! Get a double rewards, Gold: {0}, Cash: {1}", gold * 2, coin * 2);
+		Toast (string.Format ("Congratulations! Get a double rewards, Gold: {0}, Cash: {1}", gold * 2, coin * 2));
 	}
 	
 	public void ShowVideoRewardDlg (int coin, bool ifCoin)
 	{
 		if (ifCoin) {
-			string.Format ("Congratulations! Get rewards, Coin: {0}", coin);
+			Toast (string.Format ("Congratulations! Get rewards, Coin: {0}", coin));
 		} else {
-			string.Format ("Congratulations! Get rewards, Gold: {0}", coin); 
+			Toast (string.Format ("Congratulations! Get rewards, Gold: {0}", coin)); 
 		}
 	}
 	
@@ -215,7 +215,7 @@ public class Adunion4Unity
 	 */
 	public void ShowVideoRewardDlg ()
 	{
-		string.Format ("Congratulations! Get rewards, Gold: {0}", 100); 
+		Toast (string.Format ("Congratulations! Get rewards, Gold: {0}", 100)); 
 	}
 	
 	/*

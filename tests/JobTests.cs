@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using com.off.OffPaySdk2;
+using com.unity3d.player;
 using Xunit;
 
 // One class, so the tests run one at a time over the one scene and Adunion4Unity.Instance.
@@ -15,6 +17,7 @@ public class JobTests
 	{
 		menu.yes = false;
 		PlayerPrefs.SetInt("NoAds", 0);
+		OffPayApi.paid = false;
 	}
 
 	// What the scripts and stand-ins print while the action runs.
@@ -97,5 +100,52 @@ public class JobTests
 		Assert.Single(Regex.Matches(Out(() => { api.ShowMaskLogo(); api.ShowMaskLogo(); }), "mask shown"));
 		Assert.Contains("SimpleView mask hidden", Out(api.CloseMaskLogo));
 		Assert.Empty(Out(api.CloseMaskLogo));
+	}
+
+	[Fact]
+	public void UnpaidPaymentReachesNoHandler()
+	{
+		int id = 0;
+		string str = null;
+		AdPayCallback.Instance.SetCallback((int p) => id = p);
+		AdPayCallback.Instance.SetCallback((string p) => str = p);
+		Assert.Contains("OffPay charge 6 unpaid", Out(() => api.Pay(6, "gems")));
+		Assert.Equal((0, null), (id, str));
+		Assert.Equal(0, PlayerPrefs.GetInt("NoAds", 0));
+	}
+
+	[Fact]
+	public void PaidPaymentReachesBothHandlersOnceAndPayIds6And7StopAds()
+	{
+		OffPayApi.paid = true;
+		int id = 0;
+		string str = null;
+		AdPayCallback.Instance.SetCallback((int p) => id = p);
+		AdPayCallback.Instance.SetCallback((string p) => str = p);
+		api.Pay(5, "gems");
+		Assert.Equal((5, "gems"), (id, str));
+		Assert.Contains("OffSdk banner", Out(() => api.ShowBanner("top")));
+		api.Pay(7);
+		Assert.Equal(5, id);
+		Assert.DoesNotContain("OffSdk banner", Out(() => api.ShowBanner("top")));
+	}
+
+	[Fact]
+	public void PayResultWithFewerThanThreeFieldsCallsNothing()
+	{
+		int id = 0;
+		AdPayCallback.Instance.SetCallback((int p) => id = p);
+		UnityPlayer.UnitySendMessage("PayCallback", "handleResult", "1,6");
+		Assert.Equal(0, id);
+		Assert.Equal(0, PlayerPrefs.GetInt("NoAds", 0));
+	}
+
+	[Fact]
+	public void RewardDialogsShowTheirText()
+	{
+		Assert.Contains("alert dialog: Congratulations! Get a double rewards, Gold: 20, Cash: 6", Out(() => api.ShowVideoRewardDlg(10, 3)));
+		Assert.Contains("alert dialog: Congratulations! Get rewards, Coin: 4", Out(() => api.ShowVideoRewardDlg(4, true)));
+		Assert.Contains("alert dialog: Congratulations! Get rewards, Gold: 4", Out(() => api.ShowVideoRewardDlg(4, false)));
+		Assert.Contains("alert dialog: Congratulations! Get rewards, Gold: 100", Out(api.ShowVideoRewardDlg));
 	}
 }
