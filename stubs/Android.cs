@@ -37,7 +37,7 @@ namespace com.offsdk {
 		static void Show(string what) => Console.WriteLine("OffSdk " + what);
 
 		public static void init(Activity activity) => Show("init");
-		public static void setHandleName(Activity activity, string name) => handle = name;
+		public static void setHandleName(Activity activity, string name) => Show("answers to " + (handle = name));
 		public static void showBanner(Activity activity, string position) => Show("banner " + position);
 		public static void closeBannerAd(Activity activity) => Show("banner closed");
 		public static void showFullAd(Activity activity, string type) => Show("full-screen ad " + type);
@@ -73,7 +73,7 @@ namespace com.off.OffPaySdk2 {
 		static string handle;
 
 		public static void onCreate(Activity activity) => Console.WriteLine("OffPay created");
-		public static void setHandleName(string name) => handle = name;
+		public static void setHandleName(string name) => Console.WriteLine("OffPay answers to " + (handle = name));
 		public static void doCharge(int payid) => doCharge(payid, "");
 
 		public static void doCharge(int payid, string payStr) {
