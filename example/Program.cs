@@ -37,8 +37,10 @@ bool Run(string name, string[] args) {
 	}
 	foreach (var m in typeof(Adunion4Unity).GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)) {
 		var ps = m.GetParameters();
-		var values = ps.Length == args.Length ? ps.Select((p, i) => Parse(args[i], p.ParameterType)).ToArray() : null;
-		if (m.Name != name || values == null || values.Contains(null))
+		if (m.Name != name || ps.Length != args.Length)
+			continue;
+		var values = ps.Select((p, i) => Parse(args[i], p.ParameterType)).ToArray();
+		if (values.Contains(null))
 			continue;
 		var result = m.Invoke(api, values);
 		if (m.ReturnType != typeof(void))
