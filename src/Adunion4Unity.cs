@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Adunion4Unity
 {
-	private readonly string AdndroidAdPackageName = "com.offsdk.OffSdkApi";
+	private readonly string AndroidAdClassName = "com.offsdk.OffSdkApi";
 	private readonly string UnityPlayerName = "com.unity3d.player.UnityPlayer";
 	private readonly string AndroidPayClassName = "com.off.OffPaySdk2.OffPayApi";
 	
@@ -10,7 +10,7 @@ public class Adunion4Unity
 	
 	private AndroidJavaClass mAndroidAdClass;
 	private AndroidJavaClass mAndroidPayClass;
-	private AndroidJavaObject mAdnroidGameObj;
+	private AndroidJavaObject mMaskView;
 	private AndroidJavaObject mActivity;
 	private AndroidJavaObject mWindow;
 	
@@ -30,7 +30,7 @@ public class Adunion4Unity
 	private void Init ()
 	{
 		if (mAndroidAdClass == null)
-			mAndroidAdClass = new AndroidJavaClass (AdndroidAdPackageName);
+			mAndroidAdClass = new AndroidJavaClass (AndroidAdClassName);
 		if (mAndroidPayClass == null)
 			mAndroidPayClass = new AndroidJavaClass (AndroidPayClassName);
 		
@@ -137,19 +137,19 @@ public class Adunion4Unity
 	
 	private void ShowMask ()
 	{
-		if (mAdnroidGameObj == null)
-			mAdnroidGameObj = new AndroidJavaObject ("com.lt.simpleimage.SimpleView", mActivity);
-		if (mAdnroidGameObj != null)
-			mAdnroidGameObj.Call ("Show", mWindow);
+		if (mMaskView == null)
+			mMaskView = new AndroidJavaObject ("com.lt.simpleimage.SimpleView", mActivity);
+		if (mMaskView != null)
+			mMaskView.Call ("Show", mWindow);
 	}
 	
 	private void HideMask ()
 	{
-		if (mAdnroidGameObj == null) {
-			mAdnroidGameObj = new AndroidJavaObject ("com.lt.simpleimage.SimpleView", mActivity);
+		if (mMaskView == null) {
+			mMaskView = new AndroidJavaObject ("com.lt.simpleimage.SimpleView", mActivity);
 		}
-		if (mAdnroidGameObj != null)
-			mAdnroidGameObj.Call ("Hide", mWindow);
+		if (mMaskView != null)
+			mMaskView.Call ("Hide", mWindow);
 	}
 	
 	/*
